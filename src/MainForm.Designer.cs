@@ -228,6 +228,7 @@ namespace ShapeFileConverter
             // 
             // GPSPointsDataGridView
             // 
+            this.GPSPointsDataGridView.AllowUserToAddRows = false;
             this.GPSPointsDataGridView.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.GPSPointsDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;

@@ -1840,7 +1840,7 @@ namespace ShapeFileConverter
             {
                 GPSPointsDataGridView.RowCount = goCurrentPolygonSelected.Points.Count;
                 GMarkerGoogle oMarker;
-                for (int s32I = 0; s32I < goCurrentPolygonSelected.Points.Count - 1; s32I++)
+                for (int s32I = 0; s32I < goCurrentPolygonSelected.Points.Count; s32I++)
                 {
                     if (GPSPointsCheckBox.Checked)
                     {
