@@ -207,11 +207,11 @@ namespace ShapeFileConverter.Tests
 
             // A hole: Start, the pointer enters the outer ring, four clicks, a double-click stops.
             fnField<Button>("StartSprayPolygonButton").PerformClick();
-            foreach (Point stPoint in new[] { fnCentre(0, 0), fnCentre(-30, -30), fnCentre(30, -30), fnCentre(30, 30), fnCentre(-30, 30) })
+            fnMouse("MouseMove", MouseButtons.None, fnCentre(0, 0).X, fnCentre(0, 0).Y);
+            foreach (Point stPoint in new[] { fnCentre(-30, -30), fnCentre(30, -30), fnCentre(30, 30), fnCentre(-30, 30) })
             {
                 fnMouse("MouseMove", MouseButtons.None, stPoint.X, stPoint.Y);
-                if (stPoint != fnCentre(0, 0))
-                    fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
+                fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
             }
             fnMouse("MouseDoubleClick", MouseButtons.Left, fnCentre(-30, 30).X, fnCentre(-30, 30).Y);
             stPOLYGON stHole = fnPolygons()[1];
