@@ -60,11 +60,9 @@ namespace GMap.NET.WindowsForms
         bool flVisible = true;
         public GMapOverlay(string id)
         {
-            Id = id;
             Polygons = new MapItemCollection<GMapPolygon>(p => { }, Refresh);
             Markers = new MapItemCollection<GMapMarker>(m => m.Overlay = this, Refresh);
         }
-        public string Id { get; private set; }
         public GMapControl Control { get; internal set; }
         public MapItemCollection<GMapPolygon> Polygons { get; private set; }
         public MapItemCollection<GMapMarker> Markers { get; private set; }
@@ -138,7 +136,7 @@ namespace GMap.NET.WindowsForms
         /// <summary>
         /// Half the side of the square around Position that the marker covers, in pixels.
         /// </summary>
-        public const int Radius = 6;
+        internal const int Radius = 6;
         public abstract void OnRender(Graphics g, Point stLocal);
     }
 }
