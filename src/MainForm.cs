@@ -564,11 +564,12 @@ namespace ShapeFileConverter
                 }
             }
             //byte10 -11 2
-            uUnion.u32_0 = 0;
+            uUnion.u32_0 = 1;
             for (int s32I = 0; s32I < s32NumberOfFields; s32I++)
                 uUnion.u32_0 += (UInt32)s32FieldSize[s32I];
-            // Record size is the plain sum of field widths. Records are written as fields back to
-            // back with space padding, the same layout fnOpenShapeFile reads back.
+            // Record size is the deletion-flag byte plus the sum of field widths. Each record is
+            // the flag (a space) and then the fields back to back with space padding, the same
+            // layout fnOpenShapeFile reads back.
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_0;//Size of Record data
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_1;
             for (int s32I = 12; s32I < 32; s32I++)
@@ -598,6 +599,7 @@ namespace ShapeFileConverter
             gau8TempBuff[s32GaoDataIndex++] = (0x0D);
             for (int s32I = 0; s32I < DBaseDataGridView.Rows.Count; s32I++)
             {
+                gau8TempBuff[s32GaoDataIndex++] = 0x20;
                 for (int s32J = 0; s32J < s32NumberOfFields; s32J++)
                 {
                     byte[] gbuff = Encoding.ASCII.GetBytes(DBaseDataGridView.Rows[s32I].Cells[s32J].Value.ToString());
@@ -968,12 +970,13 @@ namespace ShapeFileConverter
                             u32FileOffset += 16;
                             byte u8FieldLength = gau8Buff[u32FileOffset];
                             u32FileOffset += 16;
-                            // Field k of record r starts at header size + r * record size + the
-                            // widths of fields before k. uHeaderOffset carries that running sum.
-                            // Example: header 97, widths 10 and 6, record size 16: record 2, field
-                            // 2 starts at 97 + 32 + 10 = 139.
+                            // Field k of record r starts at header size + 1 (the record's
+                            // deletion-flag byte) + r * record size + the widths of fields before
+                            // k. uHeaderOffset carries that running sum. Example: header 97,
+                            // widths 10 and 6, record size 17: record 2, field 2 starts at 97 + 1
+                            // + 34 + 10 = 142.
                             for (Int32 s32RecordCount = 0; s32RecordCount < gstDBase.u32NumberOfRecords; s32RecordCount++)
-                                gstDBase.astData[u8Column].asName[s32RecordCount] = Encoding.UTF8.GetString(gau8Buff, uHeaderOffset.u16_0 + s32RecordCount * uFieldLength.u16_0, u8FieldLength).TrimEnd(' ').TrimStart(' ');
+                                gstDBase.astData[u8Column].asName[s32RecordCount] = Encoding.UTF8.GetString(gau8Buff, uHeaderOffset.u16_0 + 1 + s32RecordCount * uFieldLength.u16_0, u8FieldLength).TrimEnd(' ').TrimStart(' ');
                             uHeaderOffset.u16_0 += u8FieldLength;
                             DBaseDataGridView.Columns.Add("Column" + u8Column, gstDBase.astData[u8Column].sLabel);
                             DBaseDataGridView.Columns[u8Column].SortMode = DataGridViewColumnSortMode.NotSortable;

@@ -462,6 +462,22 @@ namespace ShapeFileConverter.Tests
         }
 
         [Test]
+        public void OpenRule_StandardDbfKeepsTheLastCharacterOfRightAlignedNumbers()
+        {
+            string sPath = fnWriteSample("sample");
+            string sDbf = Path.ChangeExtension(sPath, "dbf");
+            ShapeFileBuilder.fnWriteDbf(sDbf, new[] { "NAME", "ACRES" }, new[] { 12, 8 }, 2,
+                new[] { "North", "    9.88" }, new[] { "South", "    2.47" });
+            // ACRES as N 8.2, the way GIS software writes it.
+            byte[] au8Dbf = File.ReadAllBytes(sDbf);
+            au8Dbf[64 + 11] = (byte)'N';
+            au8Dbf[64 + 17] = 2;
+            File.WriteAllBytes(sDbf, au8Dbf);
+            fnOpen(sPath);
+            CollectionAssert.AreEqual(new[,] { { "North", "9.88", null }, { "South", "2.47", null } }, fnCells(fnAttributes()));
+        }
+
+        [Test]
         public void AreaRule_A100MetreSquareIsAbout247Acres()
         {
             // Degrees per metre at latitude 38 on the WGS84 ellipsoid.

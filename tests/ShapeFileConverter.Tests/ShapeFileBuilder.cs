@@ -59,8 +59,8 @@ namespace ShapeFileConverter.Tests
             File.WriteAllBytes(sPath, au8File.Take(au8File.Length - s32CutBytes).ToArray());
         }
         /// <summary>
-        /// Character fields only; records are the fields back to back, space padded, and the
-        /// header claims s32Records of them.
+        /// Character fields only, in the dBASE III layout: each record is a space (the deletion
+        /// flag) and the fields back to back, space padded. The header claims s32Records of them.
         /// </summary>
         public static void fnWriteDbf(string sPath, string[] asFields, int[] as32Widths, int s32Records, params string[][] aasRows)
         {
@@ -69,7 +69,7 @@ namespace ShapeFileConverter.Tests
             au8Header[0] = 3;
             BitConverter.GetBytes(s32Records).CopyTo(au8Header, 4);
             BitConverter.GetBytes((short)(asFields.Length * 32 + 33)).CopyTo(au8Header, 8);
-            BitConverter.GetBytes((short)as32Widths.Sum()).CopyTo(au8Header, 10);
+            BitConverter.GetBytes((short)(as32Widths.Sum() + 1)).CopyTo(au8Header, 10);
             oStream.Write(au8Header, 0, 32);
             for (int s32I = 0; s32I < asFields.Length; s32I++)
             {
@@ -82,6 +82,7 @@ namespace ShapeFileConverter.Tests
             oStream.WriteByte(0x0D);
             foreach (string[] asRow in aasRows)
             {
+                oStream.WriteByte(0x20);
                 for (int s32I = 0; s32I < asRow.Length; s32I++)
                 {
                     byte[] au8Value = Encoding.ASCII.GetBytes(asRow[s32I].PadRight(as32Widths[s32I]));
