@@ -178,20 +178,23 @@ namespace ShapeFileConverter
             // Every record is written as a Polygon, so the header shape type is fixed to POLYGON.
             gau8Buff[32] = (byte)eShapeType.POLYGON;
 
-            // The file box is the union of the per-entry boxes. With no entries it stays at min
+            // The file box is the extent of every point written. With no entries it stays at min
             // 100000 and max -100000.
             PointLatLng stMinPoint = new PointLatLng(100000, 100000);
             PointLatLng stMaxPoint = new PointLatLng(-100000, -100000);
             for( int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++ )
             {
-                if( gastPolygon[s32I].stBoundingBox.stMinPoint.Lng < stMinPoint.Lng )
-                    stMinPoint.Lng = gastPolygon[s32I].stBoundingBox.stMinPoint.Lng;
-                if (gastPolygon[s32I].stBoundingBox.stMinPoint.Lat < stMinPoint.Lat)
-                    stMinPoint.Lat = gastPolygon[s32I].stBoundingBox.stMinPoint.Lat;
-                if (gastPolygon[s32I].stBoundingBox.stMaxPoint.Lng > stMaxPoint.Lng)
-                    stMaxPoint.Lng = gastPolygon[s32I].stBoundingBox.stMaxPoint.Lng;
-                if (gastPolygon[s32I].stBoundingBox.stMaxPoint.Lat > stMaxPoint.Lat)
-                    stMaxPoint.Lat = gastPolygon[s32I].stBoundingBox.stMaxPoint.Lat;
+                foreach (PointLatLng stPoint in gastPolygon[s32I].astPoints)
+                {
+                    if( stPoint.Lng < stMinPoint.Lng )
+                        stMinPoint.Lng = stPoint.Lng;
+                    if (stPoint.Lat < stMinPoint.Lat)
+                        stMinPoint.Lat = stPoint.Lat;
+                    if (stPoint.Lng > stMaxPoint.Lng)
+                        stMaxPoint.Lng = stPoint.Lng;
+                    if (stPoint.Lat > stMaxPoint.Lat)
+                        stMaxPoint.Lat = stPoint.Lat;
+                }
             }
             uUnion.db = stMinPoint.Lng;
             gau8Buff[36] = (byte)uUnion.u8_0;
@@ -296,14 +299,18 @@ namespace ShapeFileConverter
                         uTempUnion3.u32_0++;
                         uTempUnion4.u32_0 += (UInt32)gastPolygon[s32I].astPoints.Count;
                         uTempUnion2.u32_0 += (UInt32)(gastPolygon[s32I].astPoints.Count * 16);//2 points *(32 /4)
-                        if (stMinPoint.Lng > gastPolygon[s32I].stBoundingBox.stMinPoint.Lng)
-                            stMinPoint.Lng = gastPolygon[s32I].stBoundingBox.stMinPoint.Lng;
-                        if (stMinPoint.Lat > gastPolygon[s32I].stBoundingBox.stMinPoint.Lat)
-                            stMinPoint.Lat = gastPolygon[s32I].stBoundingBox.stMinPoint.Lat;
-                        if (stMaxPoint.Lng < gastPolygon[s32I].stBoundingBox.stMaxPoint.Lng)
-                            stMaxPoint.Lng = gastPolygon[s32I].stBoundingBox.stMaxPoint.Lng;
-                        if (stMaxPoint.Lat < gastPolygon[s32I].stBoundingBox.stMaxPoint.Lat)
-                            stMaxPoint.Lat = gastPolygon[s32I].stBoundingBox.stMaxPoint.Lat;
+                        // The record box is the extent of the points of all its parts.
+                        foreach (PointLatLng stPoint in gastPolygon[s32I].astPoints)
+                        {
+                            if (stMinPoint.Lng > stPoint.Lng)
+                                stMinPoint.Lng = stPoint.Lng;
+                            if (stMinPoint.Lat > stPoint.Lat)
+                                stMinPoint.Lat = stPoint.Lat;
+                            if (stMaxPoint.Lng < stPoint.Lng)
+                                stMaxPoint.Lng = stPoint.Lng;
+                            if (stMaxPoint.Lat < stPoint.Lat)
+                                stMaxPoint.Lat = stPoint.Lat;
+                        }
                     }
                 }
                 // Content length is stored in 16-bit words. Example: one part of 5 points is 44 +

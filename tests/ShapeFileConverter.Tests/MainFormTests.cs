@@ -317,6 +317,16 @@ namespace ShapeFileConverter.Tests
             CollectionAssert.AreEqual(new[] { adbOuter, adbHole, adbEast }, fnPolygons().Take(3).Select(p => fnXY(p.astPoints)));
             CollectionAssert.AreEqual(new[] { 1, 1, 0, 0, 0 }, fnPolygons()[1].as32Position);
             CollectionAssert.AreEqual(new[,] { { "NORTH", "CORN", null }, { "SOUTH", "BEANS", null } }, fnCells(fnAttributes()));
+            // File box, then each record's box, enclose exactly the points written.
+            byte[] au8Shp = File.ReadAllBytes(sOut);
+            CollectionAssert.AreEqual(new[] { -95, 38, -94.996, 38.002 }, Enumerable.Range(0, 4).Select(i => BitConverter.ToDouble(au8Shp, 36 + 8 * i)));
+            CollectionAssert.AreEqual(new[] { -95, 38, -94.998, 38.002 }, Enumerable.Range(0, 4).Select(i => BitConverter.ToDouble(au8Shp, 112 + 8 * i)));
+            // Record 1's body is 44 bytes, two part starts and ten points: 212. Record 2 follows.
+            CollectionAssert.AreEqual(new[] { -94.997, 38, -94.996, 38.001 }, Enumerable.Range(0, 4).Select(i => BitConverter.ToDouble(au8Shp, 100 + 8 + 212 + 12 + 8 * i)));
+            // dBASE III records: the size counts the deletion flag, and each record starts with it.
+            byte[] au8Dbf = File.ReadAllBytes(Path.ChangeExtension(sOut, "dbf"));
+            Assert.AreEqual(1 + 5 + 5, BitConverter.ToInt16(au8Dbf, 10));
+            Assert.AreEqual(" NORTHCORN  SOUTHBEANS", System.Text.Encoding.ASCII.GetString(au8Dbf, 97, 22));
         }
 
         /// <summary>
