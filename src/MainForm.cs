@@ -849,8 +849,9 @@ namespace ShapeFileConverter
                         // Builds as32Position, a path of up to five slots, for this record's
                         // parts. Slot 0 holds the record number. A part whose first point lies
                         // inside an earlier part of the same record copies that part's path and
-                        // sets the next free slot. Each nesting level therefore lengthens the path
-                        // by one.
+                        // sets the next free slot to one more than any earlier part with the same
+                        // path holds there. Each nesting level therefore lengthens the path by
+                        // one, and siblings get distinct numbers: two holes become [r,1] and [r,2].
                         List<GMapPolygon> stPoly = new List<GMapPolygon>();
                         for (Int32 s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                         {
@@ -884,6 +885,12 @@ namespace ShapeFileConverter
                                         if (gastPolygon[s32I].as32Position[s32J] == 0)
                                         {
                                             gastPolygon[s32I].as32Position[s32J] = 1;
+                                            foreach (GMapPolygon stSibling in stPoly)
+                                            {
+                                                Int32[] as32Sibling = gastPolygon[Convert.ToInt32(stSibling.Tag)].as32Position;
+                                                if (s32J > 0 && as32Sibling.Take(s32J).SequenceEqual(gastPolygon[s32I].as32Position.Take(s32J)) && as32Sibling[s32J] >= gastPolygon[s32I].as32Position[s32J])
+                                                    gastPolygon[s32I].as32Position[s32J] = as32Sibling[s32J] + 1;
+                                            }
                                             break;
                                         }
                                     }

@@ -22,6 +22,7 @@ namespace ShapeFileConverter.Tests
         // Record 1: a 0.002-degree square from (38, -95) with a hole; record 2 lies east of it.
         static readonly double[] adbOuter = { -95.0, 38.0, -95.0, 38.002, -94.998, 38.002, -94.998, 38.0, -95.0, 38.0 };
         static readonly double[] adbHole = { -94.99925, 38.00075, -94.99875, 38.00075, -94.99875, 38.00125, -94.99925, 38.00125, -94.99925, 38.00075 };
+        static readonly double[] adbHole2 = adbHole.Select((d, i) => i % 2 == 0 ? d + 0.0006 : d).ToArray();
         static readonly double[] adbEast = { -94.997, 38.0, -94.997, 38.001, -94.996, 38.001, -94.996, 38.0, -94.997, 38.0 };
         MainForm oForm;
         GMapControl oMap;
@@ -302,6 +303,26 @@ namespace ShapeFileConverter.Tests
             Assert.AreEqual(2, fnMainOverlay().Polygons.Count);
             Assert.AreEqual(1, fnAttributes().RowCount);
             Assert.AreEqual("SOUTH", fnAttributes().Rows[0].Cells[0].Value);
+        }
+
+        [Test]
+        public void DeletePolygon_RemovesOnlyTheClickedOfTwoSiblingHoles()
+        {
+            string sPath = Path.Combine(sDir, "holes.shp");
+            ShapeFileBuilder.fnWriteShp(sPath, 0, ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0, 5, 10 }, adbOuter.Concat(adbHole).Concat(adbHole2).ToArray()));
+            fnOpen(sPath);
+            CollectionAssert.AreEqual(new[] { 1, 2, 0, 0, 0 }, fnPolygons()[2].as32Position);
+            double[] adbArea = fnRecords().adbArea.ToArray();
+            fnClickMap(fnCentre(10, -10).X, fnCentre(10, -10).Y);
+            Assert.AreEqual((0 + adbArea[0] - adbArea[1] - adbArea[2]).ToString(), fnField<TextBox>("SprayableAcresTextBox").Text);
+            // At zoom 16 the second hole's centre, 0.0016 degrees east and 0.001 north of the map
+            // centre, is about 75 pixels right and 59 up.
+            fnClickMap(fnCentre(75, -59).X, fnCentre(75, -59).Y);
+            fnField<Button>("DeletePolygonButton").PerformClick();
+            Assert.AreEqual(2, fnRecords().s32NumberOfEntries);
+            CollectionAssert.AreEqual(adbHole, fnXY(fnPolygons()[1].astPoints));
+            fnClickMap(fnCentre(10, -10).X, fnCentre(10, -10).Y);
+            Assert.AreEqual((0 + adbArea[0] - adbArea[1]).ToString(), fnField<TextBox>("SprayableAcresTextBox").Text);
         }
 
         [Test]
