@@ -166,6 +166,15 @@ namespace GMap.NET.WindowsForms
             else if (!flOver && OnPolygonLeave != null)
                 OnPolygonLeave(oPolygon);
         }
+        /// <summary>
+        /// Under Mono the wheel goes to the focused control, so the map takes the focus when the
+        /// pointer enters it.
+        /// </summary>
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            Focus();
+            base.OnMouseEnter(e);
+        }
         protected override void OnMouseLeave(EventArgs e)
         {
             foreach (GMapOverlay oOverlay in Overlays)
