@@ -60,7 +60,7 @@ namespace ShapeFileConverter
             this.Controls.Add(this.GrowerInformationLabel);
             this.Name = "DBaseForm";
             this.Text = "Grower Information";
-            this.Activated += new System.EventHandler(this.DBaseForm_Activated);
+            this.VisibleChanged += new System.EventHandler(this.DBaseForm_VisibleChanged);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DBaseForm_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();

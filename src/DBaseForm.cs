@@ -22,15 +22,19 @@ namespace ShapeFileConverter
 
         private void DBaseForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Every close is cancelled and the form only hidden, so the same instance and its
-            // column name are kept for reuse.
+            // A close by the user is cancelled and the form only hidden, so the same instance and
+            // its column name are kept for reuse. Closes for other reasons, such as application
+            // exit or shutdown, go ahead.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             ((Form)sender).Hide();
         }
 
-        private void DBaseForm_Activated(object sender, EventArgs e)
+        private void DBaseForm_VisibleChanged(object sender, EventArgs e)
         {
-            // Runs on each activation, so the box always shows the last name confirmed with OK.
+            // Runs each time the form is shown or hidden, so it opens with the last name confirmed
+            // with OK or the clicked column's name, and keeps what is typed while it stays open.
             GrowerInformationTextBox.Text = sColumnName;
         }
 

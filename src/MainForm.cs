@@ -273,9 +273,9 @@ namespace ShapeFileConverter
                 gau8TempBuff[s32GaoDataIndex++] = uTempUnion1.u8_0;
                 DoubleUnion uTempUnion3 = new DoubleUnion();
                 DoubleUnion uTempUnion4 = new DoubleUnion();
-                // Part start indexes are kept for at most five parts per record.
-                DoubleUnion[] uTempUnion5 = new DoubleUnion[5];
-                for (int s32I = 0; s32I < 5; s32I++)
+                // Part start indexes get a slot per entry, as many parts as a record can have.
+                DoubleUnion[] uTempUnion5 = new DoubleUnion[gstRecords.s32NumberOfEntries];
+                for (int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                 {
                     uTempUnion5[s32I] = new DoubleUnion();
                 }
@@ -579,6 +579,8 @@ namespace ShapeFileConverter
             // layout fnOpenShapeFile reads back.
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_0;//Size of Record data
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_1;
+            // The buffer grows by the bytes of all records, so the table fits whatever its size.
+            Array.Resize(ref gau8TempBuff, 10000 + DBaseDataGridView.Rows.Count * (int)uUnion.u32_0);
             for (int s32I = 12; s32I < 32; s32I++)
                 gau8TempBuff[s32GaoDataIndex++] = 0x00;
 
@@ -616,8 +618,8 @@ namespace ShapeFileConverter
                         gau8TempBuff[s32GaoDataIndex++] = 0x20;
                 }
             }
-            // 0x1A is the dBASE end-of-file marker. The whole table is built in the 10000-byte
-            // buffer before any of it is written.
+            // 0x1A is the dBASE end-of-file marker. The whole table is built in the buffer before
+            // any of it is written.
             gau8TempBuff[s32GaoDataIndex++] = (0x1A);
             sFileName = SaveFileDialog.FileName.Substring(0, SaveFileDialog.FileName.LastIndexOf('.') + 1) + "dbf";
             if (File.Exists(sFileName))
@@ -944,6 +946,8 @@ namespace ShapeFileConverter
                     BinaryReader reader = new BinaryReader(dbaseFileStream);
                     gau8Buff = new byte[dbaseFileStream.Length];
                     reader.Read(gau8Buff, 0, (int)dbaseFileStream.Length);
+                    reader.Close();
+                    dbaseFileStream.Close();
                     // Rows are parsed only when the header, the descriptors and all records fit
                     // inside the file's bytes.
                     if (fnDBaseLayoutValid(gau8Buff))
@@ -995,11 +999,11 @@ namespace ShapeFileConverter
                             DBaseDataGridView.Columns.Add("Column" + u8Column, gstDBase.astData[u8Column].sLabel);
                             DBaseDataGridView.Columns[u8Column].SortMode = DataGridViewColumnSortMode.NotSortable;
                         }
-                        for (byte u8Record = 0; u8Record < gstDBase.u32NumberOfRecords; u8Record++)
+                        for (UInt32 u32Record = 0; u32Record < gstDBase.u32NumberOfRecords; u32Record++)
                         {
                             DBaseDataGridView.Rows.Add();
                             for (byte u8Column = 0; u8Column < s32NumberOfFields; u8Column++)
-                                DBaseDataGridView.Rows[u8Record].Cells[u8Column].Value = gstDBase.astData[u8Column].asName[u8Record];
+                                DBaseDataGridView.Rows[(int)u32Record].Cells[u8Column].Value = gstDBase.astData[u8Column].asName[u32Record];
                         }
                         gflUpdate = true;
                     }
@@ -1259,9 +1263,10 @@ namespace ShapeFileConverter
         /// Rasterizes every entry into gau8Field on a one-meter grid anchored at gstMinPoint, with
         /// X from the longitude offset and Y from the latitude offset. Clockwise rings mark SPRAY.
         /// Counter-clockwise rings mark NO_SPRAY, which then becomes OUT_OF_BOUNDS. A hole
-        /// therefore clears only cells set by rings processed before it.
+        /// therefore clears only cells set by rings processed before it. Returns false when the map
+        /// is too big for the grid.
         /// </summary>
-        private void fnConvertToPPDatFile()
+        private bool fnConvertToPPDatFile()
         {
             PointLatLng stNewPoint = new PointLatLng();
 
@@ -1314,12 +1319,12 @@ namespace ShapeFileConverter
                 }
                 s32TempOrderArray = new int[gastPolygon[s32Polygon].astPoints.Count - 1];
 
-                // A ring wider than MAXN meters does not fit the grid, so conversion stops with a
-                // message.
-                if (stBottomRight.Lng - stTopLeft.Lng > (MAXN))
+                // A ring reaching MAXN meters east or north of gstMinPoint does not fit the grid,
+                // so conversion stops with a message.
+                if (stBottomRight.Lng >= MAXN || stBottomRight.Lat >= MAXN)
                 {
                     MessageBox.Show("Cannot build a Pinpoint II map because the map is too big.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
+                    return false;
                 }
 
                 //move points if fractional
@@ -1396,7 +1401,7 @@ namespace ShapeFileConverter
                         if (s32TempOrderArray[s32I + 1] - s32TempOrderArray[s32I] > MAXN)
                         {
                             MessageBox.Show("Cannot build a Pinpoint II map because the map is too big.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            return;
+                            return false;
                         }
                         if (s32TempOrderArray[s32I] >= (int)(stBottomRight.Lat))
                             break;
@@ -1440,6 +1445,7 @@ namespace ShapeFileConverter
             gs16MinX = 0;
             gs16MaxY -= gs16MinY;
             gs16MinY = 0;
+            return true;
         }
         /// <summary>
         /// Converts raw position counts to degrees at 1e-7 degree per count with a -210 offset.
@@ -1473,7 +1479,7 @@ namespace ShapeFileConverter
             D = Deg2Rad(Point_Longitude);
 
             E = 6335439.327128563 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(AA) * Math.Sin(AA), 1.5);
-            F = 6378137.0 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(C) * Math.Sin(C), 0.5);
+            F = 6378137.0 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(AA) * Math.Sin(AA), 0.5);
             stTempPoint.Lng = Math.Cos(AA) * F * (D - C);
             stTempPoint.Lat = E * (BB - AA);
             return stTempPoint;
@@ -1692,7 +1698,7 @@ namespace ShapeFileConverter
                                 break;
                         }
                         //if inner polygon
-                        goMainOverlay.Polygons[gstRecords.s32NumberOfEntries].Tag = gs32NextRecord.ToString();
+                        goMainOverlay.Polygons[gstRecords.s32NumberOfEntries + 1].Tag = gs32NextRecord.ToString();
                         if (s32PolygonNumber > 0)
                         {
                             gstRecords.as32RecordNumber[gstRecords.s32NumberOfEntries] = Convert.ToInt32((gaoPolygons[s32PolygonNumber - 1].Tag).ToString());
@@ -1903,12 +1909,12 @@ namespace ShapeFileConverter
 
         /// <summary>
         /// Toggles drawing. A null sender, from a double-click on the map, can only stop drawing,
-        /// never start it.
+        /// never start it, and drawing does not start once all entry slots are filled.
         /// </summary>
         private void StartPointButton_Click(object sender, EventArgs e)
         {
             gaoPolygons[0] = null;
-            if (StartSprayPolygonButton.Text == "Start Polygon" && sender != null)
+            if (StartSprayPolygonButton.Text == "Start Polygon" && sender != null && gstRecords.s32NumberOfEntries < gastPolygon.Length)
             {
                 DeletePolygonButton.Enabled = false;
                 StartSprayPolygonButton.Text = "Stop Polygon";
@@ -2204,11 +2210,12 @@ namespace ShapeFileConverter
         }
         /// <summary>
         /// Writes the map file: a 16-byte header, then run-length cell data, then a 4-byte
-        /// little-endian count of data bytes.
+        /// little-endian count of data bytes. Nothing is written when the map is too big.
         /// </summary>
         private void fnSaveDataFile(string sPath)
         {
-            fnConvertToPPDatFile();
+            if (!fnConvertToPPDatFile())
+                return;
             if (File.Exists(sPath))
                 File.Delete(sPath);
             FileStream gMapFileStream = new FileStream(sPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);

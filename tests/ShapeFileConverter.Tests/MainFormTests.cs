@@ -22,7 +22,7 @@ namespace ShapeFileConverter.Tests
         // Record 1: a 0.002-degree square from (38, -95) with a hole; record 2 lies east of it.
         static readonly double[] adbOuter = { -95.0, 38.0, -95.0, 38.002, -94.998, 38.002, -94.998, 38.0, -95.0, 38.0 };
         static readonly double[] adbHole = { -94.99925, 38.00075, -94.99875, 38.00075, -94.99875, 38.00125, -94.99925, 38.00125, -94.99925, 38.00075 };
-        static readonly double[] adbHole2 = adbHole.Select((d, i) => i % 2 == 0 ? d + 0.0006 : d).ToArray();
+        static readonly double[] adbHole2 = fnShift(adbHole, 0.0006, 0);
         static readonly double[] adbEast = { -94.997, 38.0, -94.997, 38.001, -94.996, 38.001, -94.996, 38.0, -94.997, 38.0 };
         MainForm oForm;
         GMapControl oMap;
@@ -138,6 +138,10 @@ namespace ShapeFileConverter.Tests
         {
             return astPoints.SelectMany(p => new[] { p.Lng, p.Lat }).ToArray();
         }
+        static double[] fnShift(double[] adbXY, double dbX, double dbY)
+        {
+            return adbXY.Select((d, i) => d + (i % 2 == 0 ? dbX : dbY)).ToArray();
+        }
         static double fnSignedSum(List<PointLatLng> astPoints)
         {
             double db = 0;
@@ -227,6 +231,40 @@ namespace ShapeFileConverter.Tests
             fnDraw(fnCentre(150, 150), fnCentre(200, 150));
             Assert.AreEqual(2, fnRecords().s32NumberOfEntries);
             Assert.AreEqual(0, fnPolygons()[2].astPoints.Count);
+        }
+
+        [Test]
+        public void DrawPolygon_IslandInTheLastDrawnHoleTakesTheHolesRecord()
+        {
+            fnNewMapAtZoom16();
+            fnDraw(fnCentre(-100, -80), fnCentre(100, -80), fnCentre(100, 80), fnCentre(-100, 80));
+            fnDraw(fnCentre(150, -80), fnCentre(250, -80), fnCentre(250, 0), fnCentre(150, 0));
+            // A hole in record 1, then an island in that hole, each begun with the pointer over
+            // the rings it lies in.
+            foreach (int s32Half in new[] { 30, 10 })
+            {
+                fnField<Button>("StartSprayPolygonButton").PerformClick();
+                fnMouse("MouseMove", MouseButtons.None, fnCentre(0, 0).X, fnCentre(0, 0).Y);
+                foreach (Point stPoint in new[] { fnCentre(-s32Half, -s32Half), fnCentre(s32Half, -s32Half), fnCentre(s32Half, s32Half), fnCentre(-s32Half, s32Half) })
+                {
+                    fnMouse("MouseMove", MouseButtons.None, stPoint.X, stPoint.Y);
+                    fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
+                }
+                fnMouse("MouseDoubleClick", MouseButtons.Left, fnCentre(-s32Half, s32Half).X, fnCentre(-s32Half, s32Half).Y);
+            }
+            CollectionAssert.AreEqual(new[] { 1, 2, 1, 1 }, fnRecords().as32RecordNumber.Take(4));
+            CollectionAssert.AreEqual(new[] { 1, 1, 1, 0, 0 }, fnPolygons()[3].as32Position);
+        }
+
+        [Test]
+        public void DrawPolygon_DoesNotStartOnceAllEntrySlotsAreFilled()
+        {
+            string sPath = Path.Combine(sDir, "hundred.shp");
+            ShapeFileBuilder.fnWriteShp(sPath, 0, Enumerable.Range(0, 100).Select(i => ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0 }, fnShift(adbEast, 0.002 * i, 0))).ToArray());
+            fnOpen(sPath);
+            Assert.AreEqual(100, fnRecords().s32NumberOfEntries);
+            fnField<Button>("StartSprayPolygonButton").PerformClick();
+            Assert.AreEqual("Start Polygon", fnField<Button>("StartSprayPolygonButton").Text);
         }
 
         [Test]
@@ -350,6 +388,37 @@ namespace ShapeFileConverter.Tests
             Assert.AreEqual(" NORTHCORN  SOUTHBEANS", System.Text.Encoding.ASCII.GetString(au8Dbf, 97, 22));
         }
 
+        [Test]
+        public void SaveAsShapefile_KeepsAllSixRingsOfARecord()
+        {
+            string sPath = Path.Combine(sDir, "six.shp");
+            double[][] aadbRings = new[] { adbOuter }.Concat(new[] { -0.0006, 0, 0.0006 }.SelectMany(dbX => new[] { -0.0006, 0.0006 }.Select(dbY => fnShift(adbHole, dbX, dbY))).Take(5)).ToArray();
+            ShapeFileBuilder.fnWriteShp(sPath, 0, ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0, 5, 10, 15, 20, 25 }, aadbRings.SelectMany(a => a).ToArray()));
+            fnOpen(sPath);
+            string sOut = Path.Combine(sDir, "out.shp");
+            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
+            fnCall("fnConvertToShapeFile");
+            fnOpen(sOut);
+            Assert.AreEqual(6, fnRecords().s32NumberOfEntries);
+            CollectionAssert.AreEqual(aadbRings, fnPolygons().Take(6).Select(p => fnXY(p.astPoints)));
+        }
+
+        [Test]
+        public void OpenAndSaveAsShapefile_KeepAnAttributeTableOf300Rows()
+        {
+            string sPath = fnWriteSample("sample");
+            string[][] aasRows = Enumerable.Range(1, 300).Select(i => new[] { "FIELD " + i + new string('.', 30) }).ToArray();
+            ShapeFileBuilder.fnWriteDbf(Path.ChangeExtension(sPath, "dbf"), new[] { "NAME" }, new[] { 40 }, 300, aasRows);
+            fnOpen(sPath);
+            Assert.AreEqual(300, fnAttributes().RowCount);
+            // 300 records of 1 + 40 bytes do not fit in 10000 bytes.
+            string sOut = Path.Combine(sDir, "out.shp");
+            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
+            fnCall("fnConvertToShapeFile");
+            fnOpen(sOut);
+            CollectionAssert.AreEqual(aasRows.Select(a => a[0]), fnAttributes().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+        }
+
         /// <summary>
         /// Expands the run-length data of a .dat file, X outer and Y inner, after checking its
         /// trailing byte count.
@@ -386,6 +455,33 @@ namespace ShapeFileConverter.Tests
             Assert.AreEqual((byte)eSPRAY_STATE.OUT_OF_BOUNDS, au8Cells[88 * 4860 + 111]);
             Assert.AreEqual((byte)eSPRAY_STATE.OUT_OF_BOUNDS, au8Cells[220 * 4860 + 50]);
             Assert.AreEqual((byte)eSPRAY_STATE.SPRAY, au8Cells[300 * 4860 + 50]);
+        }
+
+        [Test]
+        public void SaveDataFile_FieldsTooFarApartForTheGridShowAnErrorAndWriteNothing()
+        {
+            string sPath = Path.Combine(sDir, "far.shp");
+            // Record 2 lies 0.1 degrees, about 8.8 km, east of record 1.
+            ShapeFileBuilder.fnWriteShp(sPath, 0, ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0 }, adbOuter),
+                ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0 }, fnShift(adbOuter, 0.1, 0)));
+            fnOpen(sPath);
+            List<string> asCaptions = new List<string>();
+            // MessageBox.Show runs its own loop; the timer closes the box from inside it.
+            Timer oTimer = new Timer { Interval = 200 };
+            oTimer.Tick += (o, e) =>
+            {
+                foreach (Form oBox in Application.OpenForms.Cast<Form>().Where(f => f != oForm && f != oForm.fDBaseForm).ToList())
+                {
+                    asCaptions.Add(oBox.Text);
+                    oBox.Close();
+                }
+            };
+            oTimer.Start();
+            string sDat = Path.Combine(sDir, "far.dat");
+            fnCall("fnSaveDataFile", sDat);
+            oTimer.Dispose();
+            CollectionAssert.AreEqual(new[] { "Error" }, asCaptions);
+            Assert.IsFalse(File.Exists(sDat));
         }
 
         [Test]
@@ -452,6 +548,14 @@ namespace ShapeFileConverter.Tests
             Assert.AreEqual("NAME", oForm.fDBaseForm.sColumnName);
             fnNameColumn("OWNER");
             CollectionAssert.AreEqual(new[] { "OWNER", "CROP", "AREA", "" }, oGrid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+
+            // Closing the form only hides it, unless the application is exiting.
+            foreach (CloseReason eReason in new[] { CloseReason.UserClosing, CloseReason.ApplicationExitCall })
+            {
+                FormClosingEventArgs oClosing = new FormClosingEventArgs(eReason, false);
+                typeof(DBaseForm).GetMethod("DBaseForm_FormClosing", PRIVATE).Invoke(oForm.fDBaseForm, new object[] { oForm.fDBaseForm, oClosing });
+                Assert.AreEqual(eReason == CloseReason.UserClosing, oClosing.Cancel);
+            }
         }
 
         [Test]
