@@ -83,6 +83,31 @@ namespace ShapeFileConverter.Tests
             }
             oStart.PerformClick();
         }
+        /// <summary>
+        /// A square of half side s32Half around the map centre: Start, the pointer enters the
+        /// rings under the centre, a click per corner, then a double-click stops.
+        /// </summary>
+        void fnDrawCentredSquare(int s32Half)
+        {
+            fnField<Button>("StartSprayPolygonButton").PerformClick();
+            fnMouse("MouseMove", MouseButtons.None, fnCentre(0, 0).X, fnCentre(0, 0).Y);
+            foreach (Point stPoint in new[] { fnCentre(-s32Half, -s32Half), fnCentre(s32Half, -s32Half), fnCentre(s32Half, s32Half), fnCentre(-s32Half, s32Half) })
+            {
+                fnMouse("MouseMove", MouseButtons.None, stPoint.X, stPoint.Y);
+                fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
+            }
+            fnMouse("MouseDoubleClick", MouseButtons.Left, fnCentre(-s32Half, s32Half).X, fnCentre(-s32Half, s32Half).Y);
+        }
+        /// <summary>
+        /// Save As Shapefile once the dialog has named out.shp; returns that path.
+        /// </summary>
+        string fnSaveAsShapefile()
+        {
+            string sOut = Path.Combine(sDir, "out.shp");
+            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
+            fnCall("fnConvertToShapeFile");
+            return sOut;
+        }
         void fnNewMapAtZoom16()
         {
             fnField<ToolStripMenuItem>("newMapToolStripMenuItem").PerformClick();
@@ -210,15 +235,8 @@ namespace ShapeFileConverter.Tests
             Assert.Greater(fnRecords().adbArea[0], 0);
             Assert.AreEqual(1, fnAttributes().RowCount);
 
-            // A hole: Start, the pointer enters the outer ring, four clicks, a double-click stops.
-            fnField<Button>("StartSprayPolygonButton").PerformClick();
-            fnMouse("MouseMove", MouseButtons.None, fnCentre(0, 0).X, fnCentre(0, 0).Y);
-            foreach (Point stPoint in new[] { fnCentre(-30, -30), fnCentre(30, -30), fnCentre(30, 30), fnCentre(-30, 30) })
-            {
-                fnMouse("MouseMove", MouseButtons.None, stPoint.X, stPoint.Y);
-                fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
-            }
-            fnMouse("MouseDoubleClick", MouseButtons.Left, fnCentre(-30, 30).X, fnCentre(-30, 30).Y);
+            // A hole, begun with the pointer over the outer ring.
+            fnDrawCentredSquare(30);
             stPOLYGON stHole = fnPolygons()[1];
             Assert.AreEqual(2, fnRecords().s32NumberOfEntries);
             Assert.AreEqual(1, fnRecords().as32RecordNumber[1]);
@@ -239,19 +257,9 @@ namespace ShapeFileConverter.Tests
             fnNewMapAtZoom16();
             fnDraw(fnCentre(-100, -80), fnCentre(100, -80), fnCentre(100, 80), fnCentre(-100, 80));
             fnDraw(fnCentre(150, -80), fnCentre(250, -80), fnCentre(250, 0), fnCentre(150, 0));
-            // A hole in record 1, then an island in that hole, each begun with the pointer over
-            // the rings it lies in.
-            foreach (int s32Half in new[] { 30, 10 })
-            {
-                fnField<Button>("StartSprayPolygonButton").PerformClick();
-                fnMouse("MouseMove", MouseButtons.None, fnCentre(0, 0).X, fnCentre(0, 0).Y);
-                foreach (Point stPoint in new[] { fnCentre(-s32Half, -s32Half), fnCentre(s32Half, -s32Half), fnCentre(s32Half, s32Half), fnCentre(-s32Half, s32Half) })
-                {
-                    fnMouse("MouseMove", MouseButtons.None, stPoint.X, stPoint.Y);
-                    fnMouse("MouseDown", MouseButtons.Left, stPoint.X, stPoint.Y);
-                }
-                fnMouse("MouseDoubleClick", MouseButtons.Left, fnCentre(-s32Half, s32Half).X, fnCentre(-s32Half, s32Half).Y);
-            }
+            // A hole in record 1, then an island in that hole.
+            fnDrawCentredSquare(30);
+            fnDrawCentredSquare(10);
             CollectionAssert.AreEqual(new[] { 1, 2, 1, 1 }, fnRecords().as32RecordNumber.Take(4));
             CollectionAssert.AreEqual(new[] { 1, 1, 1, 0, 0 }, fnPolygons()[3].as32Position);
         }
@@ -367,9 +375,7 @@ namespace ShapeFileConverter.Tests
         public void SaveAsShapefile_WritesATrioThatOpensToTheSameMap()
         {
             fnOpen(fnWriteSample("sample"));
-            string sOut = Path.Combine(sDir, "out.shp");
-            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
-            fnCall("fnConvertToShapeFile");
+            string sOut = fnSaveAsShapefile();
             Assert.AreEqual(100 + 2 * 8, new FileInfo(Path.ChangeExtension(sOut, "shx")).Length);
             fnOpen(sOut);
             CollectionAssert.AreEqual(new[] { 1, 1, 2 }, fnRecords().as32RecordNumber.Take(3));
@@ -395,9 +401,7 @@ namespace ShapeFileConverter.Tests
             double[][] aadbRings = new[] { adbOuter }.Concat(new[] { -0.0006, 0, 0.0006 }.SelectMany(dbX => new[] { -0.0006, 0.0006 }.Select(dbY => fnShift(adbHole, dbX, dbY))).Take(5)).ToArray();
             ShapeFileBuilder.fnWriteShp(sPath, 0, ShapeFileBuilder.fnBody(eShapeType.POLYGON, new[] { 0, 5, 10, 15, 20, 25 }, aadbRings.SelectMany(a => a).ToArray()));
             fnOpen(sPath);
-            string sOut = Path.Combine(sDir, "out.shp");
-            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
-            fnCall("fnConvertToShapeFile");
+            string sOut = fnSaveAsShapefile();
             fnOpen(sOut);
             Assert.AreEqual(6, fnRecords().s32NumberOfEntries);
             CollectionAssert.AreEqual(aadbRings, fnPolygons().Take(6).Select(p => fnXY(p.astPoints)));
@@ -412,9 +416,7 @@ namespace ShapeFileConverter.Tests
             fnOpen(sPath);
             Assert.AreEqual(300, fnAttributes().RowCount);
             // 300 records of 1 + 40 bytes do not fit in 10000 bytes.
-            string sOut = Path.Combine(sDir, "out.shp");
-            fnField<SaveFileDialog>("SaveFileDialog").FileName = sOut;
-            fnCall("fnConvertToShapeFile");
+            string sOut = fnSaveAsShapefile();
             fnOpen(sOut);
             CollectionAssert.AreEqual(aasRows.Select(a => a[0]), fnAttributes().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
         }
