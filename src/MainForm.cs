@@ -140,8 +140,8 @@ namespace ShapeFileConverter
         private void fnConvertToShapeFile()
         {
             FileStream gfTempFile;
-            FileStream gfTempFile1;
-            FileStream gfTempFile2;
+            FileStream gfTempFileIn;
+            FileStream gfTempFileSHXIn;
             FileStream gfShapeFile;
             BinaryWriter gBWriter;
             //------
@@ -236,20 +236,20 @@ namespace ShapeFileConverter
             gau8Buff[66] = (byte)uUnion.u8_6;
             gau8Buff[67] = (byte)uUnion.u8_7;
 
-            DoubleUnion uTempUnion1 = new DoubleUnion();
-            DoubleUnion uTempUnion2 = new DoubleUnion();
-            uTempUnion2.u64 = 0;
+            DoubleUnion uRecordNumber = new DoubleUnion();
+            DoubleUnion uContentLength = new DoubleUnion();
+            uContentLength.u64 = 0;
 
             // s32Records counts entries not yet written. uContentOffset is the .shx offset in
-            // 16-bit words; it starts at 50 because the 100-byte header is 50 words. uTempUnion2
-            // carries the previous record's content length, in words, plus 4.
+            // 16-bit words; it starts at 50 because the 100-byte header is 50 words.
+            // uContentLength carries the previous record's content length, in words, plus 4.
             int s32GaoDataIndex = 0;
             int s32Records = gstRecords.s32NumberOfEntries;
             DoubleUnion uContentOffset = new DoubleUnion();
             uContentOffset.u32_0 = 50;
             // Record numbers are visited as 1, 2, 3 and so on. All entries that share a number are
             // emitted as the parts of one Polygon record, until every entry has been written.
-            uTempUnion1.u64 = 1;
+            uRecordNumber.u64 = 1;
             byte[] gau8Offset = new byte[4];
             while (s32Records > 0)
             {
@@ -257,7 +257,7 @@ namespace ShapeFileConverter
                 // offset grows by the previous content length plus the 4-word (8-byte) record
                 // header. Example: a first record at 50 with 64 words of content puts the second
                 // record at 118.
-                uContentOffset.u32_0 += uTempUnion2.u32_0;
+                uContentOffset.u32_0 += uContentLength.u32_0;
 
                 gau8Offset[0] = uContentOffset.u8_3;
                 gau8Offset[1] = uContentOffset.u8_2;
@@ -267,38 +267,38 @@ namespace ShapeFileConverter
 
                 s32GaoDataIndex = 0;
                 gau8TempBuff = new byte[10000];
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion1.u8_3;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion1.u8_2;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion1.u8_1;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion1.u8_0;
-                DoubleUnion uTempUnion3 = new DoubleUnion();
-                DoubleUnion uTempUnion4 = new DoubleUnion();
+                gau8TempBuff[s32GaoDataIndex++] = uRecordNumber.u8_3;
+                gau8TempBuff[s32GaoDataIndex++] = uRecordNumber.u8_2;
+                gau8TempBuff[s32GaoDataIndex++] = uRecordNumber.u8_1;
+                gau8TempBuff[s32GaoDataIndex++] = uRecordNumber.u8_0;
+                DoubleUnion uNumberOfParts = new DoubleUnion();
+                DoubleUnion uNumberOfPoints = new DoubleUnion();
                 // Part start indexes get a slot per entry, as many parts as a record can have.
-                DoubleUnion[] uTempUnion5 = new DoubleUnion[gstRecords.s32NumberOfEntries];
+                DoubleUnion[] auPartStart = new DoubleUnion[gstRecords.s32NumberOfEntries];
                 for (int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                 {
-                    uTempUnion5[s32I] = new DoubleUnion();
+                    auPartStart[s32I] = new DoubleUnion();
                 }
-                uTempUnion3.u32_0 = 0;
-                uTempUnion4.u32_0 = 0;
+                uNumberOfParts.u32_0 = 0;
+                uNumberOfPoints.u32_0 = 0;
                 // 44 bytes is the fixed part of a Polygon body: shape type 4, box 32, part count 4
                 // and point count 4. Each part adds a 4-byte start index and each point adds 16
                 // bytes.
-                uTempUnion2.u32_0 = 44;
+                uContentLength.u32_0 = 44;
                 stMinPoint = new PointLatLng(100000, 100000);
                 stMaxPoint = new PointLatLng(-100000, -100000);
                 for (int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                 {
-                    if (uTempUnion1.u32_0 == gstRecords.as32RecordNumber[s32I])
+                    if (uRecordNumber.u32_0 == gstRecords.as32RecordNumber[s32I])
                     {
                         s32Records--;
-                        uTempUnion2.u32_0 += 4;
+                        uContentLength.u32_0 += 4;
                         // A part's start index is the number of points already placed by earlier
                         // parts of the same record.
-                        uTempUnion5[uTempUnion3.u32_0].u32_0 = uTempUnion4.u32_0;
-                        uTempUnion3.u32_0++;
-                        uTempUnion4.u32_0 += (UInt32)gastPolygon[s32I].astPoints.Count;
-                        uTempUnion2.u32_0 += (UInt32)(gastPolygon[s32I].astPoints.Count * 16);//2 points *(32 /4)
+                        auPartStart[uNumberOfParts.u32_0].u32_0 = uNumberOfPoints.u32_0;
+                        uNumberOfParts.u32_0++;
+                        uNumberOfPoints.u32_0 += (UInt32)gastPolygon[s32I].astPoints.Count;
+                        uContentLength.u32_0 += (UInt32)(gastPolygon[s32I].astPoints.Count * 16);//2 points *(32 /4)
                         // The record box is the extent of the points of all its parts.
                         foreach (PointLatLng stPoint in gastPolygon[s32I].astPoints)
                         {
@@ -315,20 +315,20 @@ namespace ShapeFileConverter
                 }
                 // Content length is stored in 16-bit words. Example: one part of 5 points is 44 +
                 // 4 + 80 = 128 bytes, stored as 64.
-                uTempUnion2.u32_0 /= 2;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion2.u8_3;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion2.u8_2;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion2.u8_1;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion2.u8_0;
+                uContentLength.u32_0 /= 2;
+                gau8TempBuff[s32GaoDataIndex++] = uContentLength.u8_3;
+                gau8TempBuff[s32GaoDataIndex++] = uContentLength.u8_2;
+                gau8TempBuff[s32GaoDataIndex++] = uContentLength.u8_1;
+                gau8TempBuff[s32GaoDataIndex++] = uContentLength.u8_0;
 
-                gau8Offset[0] = uTempUnion2.u8_3;
-                gau8Offset[1] = uTempUnion2.u8_2;
-                gau8Offset[2] = uTempUnion2.u8_1;
-                gau8Offset[3] = uTempUnion2.u8_0;
+                gau8Offset[0] = uContentLength.u8_3;
+                gau8Offset[1] = uContentLength.u8_2;
+                gau8Offset[2] = uContentLength.u8_1;
+                gau8Offset[3] = uContentLength.u8_0;
                 gBWriterSHX.Write(gau8Offset, 0, 4);
 
                 // Adds the 4-word record header so the next pass's offset lands after this record.
-                uTempUnion2.u32_0 += 4;
+                uContentLength.u32_0 += 4;
 
                 gau8TempBuff[s32GaoDataIndex++] = (byte)eShapeType.POLYGON;
                 // The shape type is a little-endian 32-bit field; skipping three zero bytes
@@ -371,21 +371,21 @@ namespace ShapeFileConverter
                 gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_6;
                 gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_7;
 
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion3.u8_0;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion3.u8_1;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion3.u8_2;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion3.u8_3;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion4.u8_0;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion4.u8_1;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion4.u8_2;
-                gau8TempBuff[s32GaoDataIndex++] = uTempUnion4.u8_3;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfParts.u8_0;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfParts.u8_1;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfParts.u8_2;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfParts.u8_3;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfPoints.u8_0;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfPoints.u8_1;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfPoints.u8_2;
+                gau8TempBuff[s32GaoDataIndex++] = uNumberOfPoints.u8_3;
 
-                for (int s32I = 0; s32I < uTempUnion3.u32_0; s32I++)
+                for (int s32I = 0; s32I < uNumberOfParts.u32_0; s32I++)
                 {
-                    gau8TempBuff[s32GaoDataIndex++] = uTempUnion5[s32I].u8_0;
-                    gau8TempBuff[s32GaoDataIndex++] = uTempUnion5[s32I].u8_1;
-                    gau8TempBuff[s32GaoDataIndex++] = uTempUnion5[s32I].u8_2;
-                    gau8TempBuff[s32GaoDataIndex++] = uTempUnion5[s32I].u8_3;
+                    gau8TempBuff[s32GaoDataIndex++] = auPartStart[s32I].u8_0;
+                    gau8TempBuff[s32GaoDataIndex++] = auPartStart[s32I].u8_1;
+                    gau8TempBuff[s32GaoDataIndex++] = auPartStart[s32I].u8_2;
+                    gau8TempBuff[s32GaoDataIndex++] = auPartStart[s32I].u8_3;
                 }
                 // Record header, box, counts and part indexes are flushed before the points. The
                 // points follow in the same entry order, so they match the start indexes.
@@ -394,7 +394,7 @@ namespace ShapeFileConverter
 
                 for (int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                 {
-                    if (uTempUnion1.u32_0 == gstRecords.as32RecordNumber[s32I])
+                    if (uRecordNumber.u32_0 == gstRecords.as32RecordNumber[s32I])
                     {
                         for (int s32J = 0; s32J < gastPolygon[s32I].astPoints.Count; s32J++)
                         {
@@ -423,7 +423,7 @@ namespace ShapeFileConverter
                         }
                     }
                 }
-                uTempUnion1.u32_0++;
+                uRecordNumber.u32_0++;
             }
             // File length in 16-bit words covers the 100-byte header plus all record bytes.
             // Example: 900 bytes of records give (900 + 100) / 2 = 500.
@@ -442,30 +442,30 @@ namespace ShapeFileConverter
             // Output files are deleted first for the same OpenOrCreate reason as the temp files.
             if (File.Exists(SaveFileDialog.FileName))
                 File.Delete(SaveFileDialog.FileName);
-            gfTempFile1 = new FileStream("TempFile.txt", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-            BinaryReader gBReader = new BinaryReader(gfTempFile1);
+            gfTempFileIn = new FileStream("TempFile.txt", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            BinaryReader gBReader = new BinaryReader(gfTempFileIn);
             gfShapeFile = new FileStream(SaveFileDialog.FileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
             gBWriter = new BinaryWriter(gfShapeFile);
             // The .shp is the 100-byte header followed by the temp file, copied in 10000-byte
             // chunks.
             gBWriter.Write(gau8Buff, 0, 100);
             int s32TimesToWrite = 0;
-            int s32BytestToRead = (int)gfTempFile1.Length;
+            int s32BytesToRead = (int)gfTempFileIn.Length;
 
             gau8TempBuff = new byte[10000];
             while (true)
             {
-                if (s32BytestToRead < 10000)
+                if (s32BytesToRead < 10000)
                 {
-                    gBReader.Read(gau8TempBuff, 0, s32BytestToRead);
-                    gBWriter.Write(gau8TempBuff, 0, s32BytestToRead);
+                    gBReader.Read(gau8TempBuff, 0, s32BytesToRead);
+                    gBWriter.Write(gau8TempBuff, 0, s32BytesToRead);
                     break;
                 }
                 else
                 {
                     gBReader.Read(gau8TempBuff, 0, 10000);
                     gBWriter.Write(gau8TempBuff, 0, 10000);
-                    s32BytestToRead -= 10000;
+                    s32BytesToRead -= 10000;
                     s32TimesToWrite++;
                 }
             }
@@ -473,40 +473,40 @@ namespace ShapeFileConverter
             gBWriter.Close();
             gfShapeFile.Close();
             gBReader.Close();
-            gfTempFile1.Close();
+            gfTempFileIn.Close();
 
             string sFileName = SaveFileDialog.FileName.Substring(0, SaveFileDialog.FileName.LastIndexOf('.') + 1) + "shx";
             if (File.Exists(sFileName))
                 File.Delete(sFileName);
-            gfTempFile2 = new FileStream("TempSHX.txt", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-            gBReader = new BinaryReader(gfTempFile2);
+            gfTempFileSHXIn = new FileStream("TempSHX.txt", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            gBReader = new BinaryReader(gfTempFileSHXIn);
             gfShapeFile = new FileStream(sFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
             gBWriter = new BinaryWriter(gfShapeFile);
             // The .shx reuses the same header, shape type and box. Only bytes 24-27 change, to its
             // own length: 8 bytes per record plus the 100-byte header, in words.
-            uUnion.u64 = (ulong)(gfTempFile2.Length + 100) / 2;
+            uUnion.u64 = (ulong)(gfTempFileSHXIn.Length + 100) / 2;
             gau8Buff[24] = uUnion.u8_3;
             gau8Buff[25] = uUnion.u8_2;
             gau8Buff[26] = uUnion.u8_1;
             gau8Buff[27] = uUnion.u8_0;
             gBWriter.Write(gau8Buff, 0, 100);
             s32TimesToWrite = 0;
-            s32BytestToRead = (int)gfTempFile2.Length;
+            s32BytesToRead = (int)gfTempFileSHXIn.Length;
 
             gau8TempBuff = new byte[10000];
             while (true)
             {
-                if (s32BytestToRead < 10000)
+                if (s32BytesToRead < 10000)
                 {
-                    gBReader.Read(gau8TempBuff, s32TimesToWrite * 10000, s32BytestToRead);
-                    gBWriter.Write(gau8TempBuff, 0, s32BytestToRead);
+                    gBReader.Read(gau8TempBuff, s32TimesToWrite * 10000, s32BytesToRead);
+                    gBWriter.Write(gau8TempBuff, 0, s32BytesToRead);
                     break;
                 }
                 else
                 {
                     gBReader.Read(gau8TempBuff, s32TimesToWrite * 10000, 10000);
                     gBWriter.Write(gau8TempBuff, 0, 10000);
-                    s32BytestToRead -= 10000;
+                    s32BytesToRead -= 10000;
                     s32TimesToWrite++;
                 }
             }
@@ -514,7 +514,7 @@ namespace ShapeFileConverter
             gBWriter.Close();
             gfShapeFile.Close();
             gBReader.Close();
-            gfTempFile2.Close();
+            gfTempFileSHXIn.Close();
             //Write DBF File
             s32GaoDataIndex = 0;
             gau8TempBuff[s32GaoDataIndex++] = 0x03;                              // ESTE ES EL ID dBASE III
@@ -648,7 +648,7 @@ namespace ShapeFileConverter
             byte[] gau8Buff = new byte[1000];
             Stream ginput;
             UInt32 u32FileOffset = 0;
-            DoubleUnion uFileLength = new DoubleUnion(), uTempUnion1 = new DoubleUnion(), uTempUnion2 = new DoubleUnion();
+            DoubleUnion uFileLength = new DoubleUnion(), uTempUnion1 = new DoubleUnion(), uContentLength = new DoubleUnion();
             OpenFileDialog fileopendialog = new OpenFileDialog();
             fnMainInit();
             StartSprayPolygonButton.Enabled = true;
@@ -666,19 +666,19 @@ namespace ShapeFileConverter
             // The header length is in 16-bit words, so doubling gives bytes. Example: 1000 words
             // is 2000 bytes.
             uFileLength.u32_0 *= 2;
-            uTempUnion2.u8_0 = gau8Buff[32];
+            uTempUnion1.u8_0 = gau8Buff[32];
             byte u8Count = 0;
             DoubleUnion uRecordNumber = new DoubleUnion();
             foreach (byte u8Temp in gau8ShapeType)
             {
-                if (u8Temp == uTempUnion2.u8_0)
+                if (u8Temp == uTempUnion1.u8_0)
                     break;
                 u8Count++;
             }
             uTempUnion1.db = 0;
             uTempUnion1.u32_0 = 0;
             uRecordNumber.u32_0 = 0;
-            uTempUnion2.u32_0 = 0;
+            uContentLength.u32_0 = 0;
             int s32PolyDataIndex = 0;
             gstMinPoint = new PointLatLng(100000, 100000);
             gstMaxPoint = new PointLatLng(-100000, -100000);
@@ -699,21 +699,21 @@ namespace ShapeFileConverter
                 uRecordNumber.u8_0 = gau8Buff[3];
                 ginput.Read(gau8Buff, 0, 4);
                 u32FileOffset += 4;
-                uTempUnion2.u8_3 = gau8Buff[0];
-                uTempUnion2.u8_2 = gau8Buff[1];
-                uTempUnion2.u8_1 = gau8Buff[2];
-                uTempUnion2.u8_0 = gau8Buff[3];
+                uContentLength.u8_3 = gau8Buff[0];
+                uContentLength.u8_2 = gau8Buff[1];
+                uContentLength.u8_1 = gau8Buff[2];
+                uContentLength.u8_0 = gau8Buff[3];
                 // Content length is also in words and becomes bytes here. A body under 4 bytes
                 // cannot hold its shape type, and one longer than what remains would read past the
                 // end. Either case ends the load.
-                uTempUnion2.u32_0 *= 2;
-                if (uTempUnion2.u32_0 < 4 || uTempUnion2.u32_0 > ginput.Length - ginput.Position)
+                uContentLength.u32_0 *= 2;
+                if (uContentLength.u32_0 < 4 || uContentLength.u32_0 > ginput.Length - ginput.Position)
                     break;
                 // The whole body is read at once, so the Z and M values after the X/Y points of a
                 // PolygonZ are passed over unused.
-                gau8Buff = new byte[uTempUnion2.u32_0];
-                ginput.Read(gau8Buff, 0, (int)uTempUnion2.u32_0);
-                u32FileOffset += uTempUnion2.u32_0;
+                gau8Buff = new byte[uContentLength.u32_0];
+                ginput.Read(gau8Buff, 0, (int)uContentLength.u32_0);
+                u32FileOffset += uContentLength.u32_0;
                 UInt32 u32Data = 0;
                 gstRecords.aeShapeType[gstRecords.s32NumberOfEntries] = (eShapeType)gau8Buff[u32Data];
                 u32Data += 4;
