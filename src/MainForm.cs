@@ -106,11 +106,7 @@ namespace ShapeFileConverter
         /// </summary>
         private void fnMarshalToForm(string sComponent, string sActionText)
         {
-            object[] myArray = new object[2];
-            myArray[0] = sComponent;
-            myArray[1] = sActionText;
-            MarshalToForm myDelegate = new MarshalToForm(fnUpdateForm);
-            this.Invoke(myDelegate, myArray);
+            this.Invoke(new MarshalToForm(fnUpdateForm), sComponent, sActionText);
         }
         /// <summary>
         /// "Grower Information" names the current column with the entered text. If that was the
@@ -171,10 +167,10 @@ namespace ShapeFileConverter
             gau8Buff[2] = uUnion.u8_1;
             gau8Buff[3] = uUnion.u8_0;
             uUnion.u32_0 = 1000;
-            gau8Buff[28] = (byte)uUnion.u8_0;
-            gau8Buff[29] = (byte)uUnion.u8_1;
-            gau8Buff[30] = (byte)uUnion.u8_2;
-            gau8Buff[31] = (byte)uUnion.u8_3;
+            gau8Buff[28] = uUnion.u8_0;
+            gau8Buff[29] = uUnion.u8_1;
+            gau8Buff[30] = uUnion.u8_2;
+            gau8Buff[31] = uUnion.u8_3;
             // Every record is written as a Polygon, so the header shape type is fixed to POLYGON.
             gau8Buff[32] = (byte)eShapeType.POLYGON;
 
@@ -197,44 +193,44 @@ namespace ShapeFileConverter
                 }
             }
             uUnion.db = stMinPoint.Lng;
-            gau8Buff[36] = (byte)uUnion.u8_0;
-            gau8Buff[37] = (byte)uUnion.u8_1;
-            gau8Buff[38] = (byte)uUnion.u8_2;
-            gau8Buff[39] = (byte)uUnion.u8_3;
-            gau8Buff[40] = (byte)uUnion.u8_4;
-            gau8Buff[41] = (byte)uUnion.u8_5;
-            gau8Buff[42] = (byte)uUnion.u8_6;
-            gau8Buff[43] = (byte)uUnion.u8_7;
+            gau8Buff[36] = uUnion.u8_0;
+            gau8Buff[37] = uUnion.u8_1;
+            gau8Buff[38] = uUnion.u8_2;
+            gau8Buff[39] = uUnion.u8_3;
+            gau8Buff[40] = uUnion.u8_4;
+            gau8Buff[41] = uUnion.u8_5;
+            gau8Buff[42] = uUnion.u8_6;
+            gau8Buff[43] = uUnion.u8_7;
 
             uUnion.db = stMinPoint.Lat;
-            gau8Buff[44] = (byte)uUnion.u8_0;
-            gau8Buff[45] = (byte)uUnion.u8_1;
-            gau8Buff[46] = (byte)uUnion.u8_2;
-            gau8Buff[47] = (byte)uUnion.u8_3;
-            gau8Buff[48] = (byte)uUnion.u8_4;
-            gau8Buff[49] = (byte)uUnion.u8_5;
-            gau8Buff[50] = (byte)uUnion.u8_6;
-            gau8Buff[51] = (byte)uUnion.u8_7;
+            gau8Buff[44] = uUnion.u8_0;
+            gau8Buff[45] = uUnion.u8_1;
+            gau8Buff[46] = uUnion.u8_2;
+            gau8Buff[47] = uUnion.u8_3;
+            gau8Buff[48] = uUnion.u8_4;
+            gau8Buff[49] = uUnion.u8_5;
+            gau8Buff[50] = uUnion.u8_6;
+            gau8Buff[51] = uUnion.u8_7;
 
             uUnion.db = stMaxPoint.Lng;
-            gau8Buff[52] = (byte)uUnion.u8_0;
-            gau8Buff[53] = (byte)uUnion.u8_1;
-            gau8Buff[54] = (byte)uUnion.u8_2;
-            gau8Buff[55] = (byte)uUnion.u8_3;
-            gau8Buff[56] = (byte)uUnion.u8_4;
-            gau8Buff[57] = (byte)uUnion.u8_5;
-            gau8Buff[58] = (byte)uUnion.u8_6;
-            gau8Buff[59] = (byte)uUnion.u8_7;
+            gau8Buff[52] = uUnion.u8_0;
+            gau8Buff[53] = uUnion.u8_1;
+            gau8Buff[54] = uUnion.u8_2;
+            gau8Buff[55] = uUnion.u8_3;
+            gau8Buff[56] = uUnion.u8_4;
+            gau8Buff[57] = uUnion.u8_5;
+            gau8Buff[58] = uUnion.u8_6;
+            gau8Buff[59] = uUnion.u8_7;
 
             uUnion.db = stMaxPoint.Lat;
-            gau8Buff[60] = (byte)uUnion.u8_0;
-            gau8Buff[61] = (byte)uUnion.u8_1;
-            gau8Buff[62] = (byte)uUnion.u8_2;
-            gau8Buff[63] = (byte)uUnion.u8_3;
-            gau8Buff[64] = (byte)uUnion.u8_4;
-            gau8Buff[65] = (byte)uUnion.u8_5;
-            gau8Buff[66] = (byte)uUnion.u8_6;
-            gau8Buff[67] = (byte)uUnion.u8_7;
+            gau8Buff[60] = uUnion.u8_0;
+            gau8Buff[61] = uUnion.u8_1;
+            gau8Buff[62] = uUnion.u8_2;
+            gau8Buff[63] = uUnion.u8_3;
+            gau8Buff[64] = uUnion.u8_4;
+            gau8Buff[65] = uUnion.u8_5;
+            gau8Buff[66] = uUnion.u8_6;
+            gau8Buff[67] = uUnion.u8_7;
 
             DoubleUnion uRecordNumber = new DoubleUnion();
             DoubleUnion uContentLength = new DoubleUnion();
@@ -556,7 +552,7 @@ namespace ShapeFileConverter
             }
             // Header size is the 32-byte file header, plus 32 bytes per field descriptor, plus the
             // 0x0D terminator. Example: 3 fields give 3 * 32 + 33 = 129.
-            uUnion.u32_0 = (UInt32)(uUnion.u32_0 * 32 + 33);
+            uUnion.u32_0 = uUnion.u32_0 * 32 + 33;
             //byte8 - 9 2
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_0;//Size of header
             gau8TempBuff[s32GaoDataIndex++] = uUnion.u8_1;
@@ -1329,28 +1325,28 @@ namespace ShapeFileConverter
 
                 //move points if fractional
                 if ((stTopLeft.Lng - (Int32)(stTopLeft.Lng) < 0.5F) && (stTopLeft.Lng > 0) && (stTopLeft.Lng > 1))
-                    stTopLeft.Lng = ((Int32)(stTopLeft.Lng - 1)) - 0;
+                    stTopLeft.Lng = (Int32)(stTopLeft.Lng - 1);
                 else
-                    stTopLeft.Lng = (Int32)(stTopLeft.Lng) - 0;
+                    stTopLeft.Lng = (Int32)(stTopLeft.Lng);
 
                 // The box is snapped outward to whole meters. A top-left edge whose fraction is
                 // under 0.5 drops one meter further. Example: 12.3 becomes 11, and 12.7 becomes
                 // 12.
                 if ((stTopLeft.Lat - (Int32)(stTopLeft.Lat) < 0.5F) && (stTopLeft.Lat > 0) && (stTopLeft.Lng > 1))
-                    stTopLeft.Lat = (Int32)(stTopLeft.Lat - 1) - 0;
+                    stTopLeft.Lat = (Int32)(stTopLeft.Lat - 1);
                 else
-                    stTopLeft.Lat = (Int32)(stTopLeft.Lat) - 0;
+                    stTopLeft.Lat = (Int32)(stTopLeft.Lat);
 
                 // A bottom-right edge whose fraction is under 0.5 is truncated; any other rounds
                 // up. Example: 40.3 becomes 40, and 40.7 becomes 41.
                 if ((stBottomRight.Lng - (Int32)(stBottomRight.Lng) < 0.5F) && (stBottomRight.Lng > 1))
-                    stBottomRight.Lng = (Int32)(stBottomRight.Lng) + 0;
+                    stBottomRight.Lng = (Int32)(stBottomRight.Lng);
                 else
-                    stBottomRight.Lng = (Int32)(stBottomRight.Lng + 1) + 0;
+                    stBottomRight.Lng = (Int32)(stBottomRight.Lng + 1);
                 if ((stBottomRight.Lat - (Int32)(stBottomRight.Lat) < 0.5F) && (stBottomRight.Lat > 1))
-                    stBottomRight.Lat = (Int32)(stBottomRight.Lat) + 0;
+                    stBottomRight.Lat = (Int32)(stBottomRight.Lat);
                 else
-                    stBottomRight.Lat = (Int32)(stBottomRight.Lat + 1) + 0;
+                    stBottomRight.Lat = (Int32)(stBottomRight.Lat + 1);
 
                 // Same column scan as fnCalculateArea, but crossings are rounded to the nearest
                 // meter, and columns stop before the snapped right edge.
@@ -2267,7 +2263,7 @@ namespace ShapeFileConverter
                     //Data next to or set differently occupy a new block else increment block
                     else if (gau8Field[u32X, u32Y] != teStateData || u8Array == 0xFF)
                     {
-                        gau8Buff[u32Count++] = (byte)(u8Array);
+                        gau8Buff[u32Count++] = u8Array;
                         gau8Buff[u32Count++] = (byte)(teStateData);
                         teStateData = gau8Field[u32X, u32Y];
                         u8Array = 1;
@@ -2282,7 +2278,7 @@ namespace ShapeFileConverter
             // 185,252 data bytes.
             if (u8Array > 0)
             {
-                gau8Buff[u32Count++] = (byte)(u8Array);
+                gau8Buff[u32Count++] = u8Array;
                 gau8Buff[u32Count++] = (byte)(teStateData);
             }
             if (u32Count != 0)
