@@ -85,10 +85,10 @@ namespace ShapeFileConverter
             gflUpdate = true;
             goMainOverlay.Clear();
             goMarkersOverlay.Clear();
-            gstRecords.as32RecordNumber = new int[100];
-            gstRecords.aeShapeType = new eShapeType[100];
-            gstRecords.adbArea = new double[100];
-            for (int s32I = 0; s32I < 100; s32I++)
+            gstRecords.as32RecordNumber = new int[gastPolygon.Length];
+            gstRecords.aeShapeType = new eShapeType[gastPolygon.Length];
+            gstRecords.adbArea = new double[gastPolygon.Length];
+            for (int s32I = 0; s32I < gastPolygon.Length; s32I++)
             {
                 gastPolygon[s32I].as32Position = new Int32[5];
                 gastPolygon[s32I].astPoints = new List<PointLatLng>();
