@@ -1457,27 +1457,27 @@ namespace ShapeFileConverter
         }
         /// <summary>
         /// Turns a point into meter offsets from the base point: Lng is the east-west distance and
-        /// Lat the north-south distance. E is the WGS84 meridional radius of curvature at the base
-        /// latitude, so Lat is E times the latitude difference in radians.
+        /// Lat the north-south distance. dMeridianRadius is the WGS84 meridional radius of curvature
+        /// at the base latitude, so Lat is dMeridianRadius times the latitude difference in radians.
         /// </summary>
         private PointLatLng J1939Pos2UTM(double Base_Latitude, double Base_Longitude, double Point_Latitude, double Point_Longitude)
         {
-            double AA;
-            double BB;
-            double C;
-            double D;
-            double E;
-            double F;
+            double dBaseLatRad;
+            double dPointLatRad;
+            double dBaseLngRad;
+            double dPointLngRad;
+            double dMeridianRadius;
+            double dPrimeVerticalRadius;
             PointLatLng stTempPoint = new PointLatLng();
-            AA = Deg2Rad(Base_Latitude);
-            BB = Deg2Rad(Point_Latitude);
-            C = Deg2Rad(Base_Longitude);
-            D = Deg2Rad(Point_Longitude);
+            dBaseLatRad = Deg2Rad(Base_Latitude);
+            dPointLatRad = Deg2Rad(Point_Latitude);
+            dBaseLngRad = Deg2Rad(Base_Longitude);
+            dPointLngRad = Deg2Rad(Point_Longitude);
 
-            E = 6335439.327128563 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(AA) * Math.Sin(AA), 1.5);
-            F = 6378137.0 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(AA) * Math.Sin(AA), 0.5);
-            stTempPoint.Lng = Math.Cos(AA) * F * (D - C);
-            stTempPoint.Lat = E * (BB - AA);
+            dMeridianRadius = 6335439.327128563 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(dBaseLatRad) * Math.Sin(dBaseLatRad), 1.5);
+            dPrimeVerticalRadius = 6378137.0 / Math.Pow(1 - 0.006694380015894481 * Math.Sin(dBaseLatRad) * Math.Sin(dBaseLatRad), 0.5);
+            stTempPoint.Lng = Math.Cos(dBaseLatRad) * dPrimeVerticalRadius * (dPointLngRad - dBaseLngRad);
+            stTempPoint.Lat = dMeridianRadius * (dPointLatRad - dBaseLatRad);
             return stTempPoint;
         }
         /// <summary>
