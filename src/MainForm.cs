@@ -24,9 +24,9 @@ namespace ShapeFileConverter
         byte[] gau8ShapeType = { (byte)eShapeType.NULL_SHAPE, (byte)eShapeType.POINT, (byte)eShapeType.POLYLINE, (byte)eShapeType.POLYGON,
                                  (byte)eShapeType.MULTIPOINT, (byte)eShapeType.POINT_Z,(byte)eShapeType.POLYLINE_Z, (byte)eShapeType.POLYGON_Z,
                                  (byte)eShapeType.MULTIPOINT_Z, (byte)eShapeType.POINT_M, (byte)eShapeType.POLYLINE_M, (byte)eShapeType.POLYGON_M,
-                                 (byte)eShapeType.MULTILINE_M, (byte)eShapeType.MULTIPATCH };
+                                 (byte)eShapeType.MULTIPOINT_M, (byte)eShapeType.MULTIPATCH };
         string[] gasShapeType = {"Null Shape","Point","PolyLine","Polygon","MultiPoint","PointZ","PolyLineZ","PolygonZ","MultiPointZ","PointM","PolyLineM",
-                                   "PolygonM","MultilineM","Multipatch"};
+                                   "PolygonM","MultiPointM","Multipatch"};
         /// <summary>
         /// One slot per ring. Several slots share a record number when a record has several parts.
         /// </summary>
@@ -913,7 +913,7 @@ namespace ShapeFileConverter
                         break;
                     case eShapeType.POINT_M:
                         break;
-                    case eShapeType.MULTILINE_M:
+                    case eShapeType.MULTIPOINT_M:
                         break;
                     case eShapeType.POLYLINE_M:
                         break;

@@ -42,7 +42,7 @@ namespace ShapeFileConverter
         POINT_M = 21,
         POLYLINE_M = 23,
         POLYGON_M = 25,
-        MULTILINE_M = 28,
+        MULTIPOINT_M = 28,
         MULTIPATCH = 31
     }
     public enum eDIRECTION
