@@ -50,7 +50,7 @@ namespace ShapeFileConverter
             this.newMapToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.SaveAsShapefileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.SaveAsPinpoint2MapToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.BatchPinpoint1MapConversionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.BatchPinpoint2MapConversionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.manualToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.versionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -276,7 +276,7 @@ namespace ShapeFileConverter
             this.newMapToolStripMenuItem,
             this.SaveAsShapefileToolStripMenuItem,
             this.SaveAsPinpoint2MapToolStripMenuItem,
-            this.BatchPinpoint1MapConversionToolStripMenuItem});
+            this.BatchPinpoint2MapConversionToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Size = new System.Drawing.Size(37, 20);
             this.fileToolStripMenuItem.Text = "&File";
@@ -309,12 +309,12 @@ namespace ShapeFileConverter
             this.SaveAsPinpoint2MapToolStripMenuItem.Text = "Save As Pinpoint II Map...";
             this.SaveAsPinpoint2MapToolStripMenuItem.Click += new System.EventHandler(this.SaveAsPinpoint2MapToolStripMenuItem_Click);
             // 
-            // BatchPinpoint1MapConversionToolStripMenuItem
+            // BatchPinpoint2MapConversionToolStripMenuItem
             // 
-            this.BatchPinpoint1MapConversionToolStripMenuItem.Name = "BatchPinpoint1MapConversionToolStripMenuItem";
-            this.BatchPinpoint1MapConversionToolStripMenuItem.Size = new System.Drawing.Size(260, 22);
-            this.BatchPinpoint1MapConversionToolStripMenuItem.Text = "Batch Pinpoint II Map Conversion...";
-            this.BatchPinpoint1MapConversionToolStripMenuItem.Click += new System.EventHandler(this.BatchPinpoint1MapConversionToolStripMenuItem_Click);
+            this.BatchPinpoint2MapConversionToolStripMenuItem.Name = "BatchPinpoint2MapConversionToolStripMenuItem";
+            this.BatchPinpoint2MapConversionToolStripMenuItem.Size = new System.Drawing.Size(260, 22);
+            this.BatchPinpoint2MapConversionToolStripMenuItem.Text = "Batch Pinpoint II Map Conversion...";
+            this.BatchPinpoint2MapConversionToolStripMenuItem.Click += new System.EventHandler(this.BatchPinpoint2MapConversionToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 
@@ -444,7 +444,7 @@ namespace ShapeFileConverter
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Button PlusButton;
         private System.Windows.Forms.Button MinusButton;
-        private System.Windows.Forms.ToolStripMenuItem BatchPinpoint1MapConversionToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem BatchPinpoint2MapConversionToolStripMenuItem;
         private System.Windows.Forms.OpenFileDialog BatchOpenFileDialog;
         private System.Windows.Forms.DataGridViewTextBoxColumn LongitudeColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn LatitudeColumn;

@@ -2201,7 +2201,7 @@ namespace ShapeFileConverter
             else
                 fnConvertToShapeFile();
         }
-        private void SaveAsToolPinpoint1StripMenuItem_Click(object sender, EventArgs e)
+        private void SaveAsPinpoint1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
         /// <summary>
@@ -2383,7 +2383,7 @@ namespace ShapeFileConverter
         /// Each file goes through fnOpenShapeFile, which resets all state, and is then saved beside
         /// it with a .dat extension. The map and attribute grid are not updated.
         /// </summary>
-        private void BatchPinpoint1MapConversionToolStripMenuItem_Click(object sender, EventArgs e)
+        private void BatchPinpoint2MapConversionToolStripMenuItem_Click(object sender, EventArgs e)
         {
             BatchOpenFileDialog.ShowDialog();
             string[] sFileNames = BatchOpenFileDialog.FileNames;
