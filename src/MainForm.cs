@@ -960,7 +960,7 @@ namespace ShapeFileConverter
                         DoubleUnion uFieldLength = new DoubleUnion();
                         uFieldLength.u8_0 = gau8Buff[10];
                         uFieldLength.u8_1 = gau8Buff[11];
-                        //1. Get the number of fields:
+                        //Get the number of fields:
                         Int32 s32NumberOfFields = (uHeaderOffset.u16_0 - 33) / 32;
                         // Example: a header size of 97 gives (97 - 33) / 32 = 2 fields.
                         gstDBase.astData = new stLABEL_NAME[s32NumberOfFields];
@@ -1218,10 +1218,10 @@ namespace ShapeFileConverter
                 // The gstMinPoint..gstMaxPoint outline is always added first, so main overlay
                 // polygon i + 1 is entry i. The click, hover, drag and delete handlers all depend
                 // on that offset.
-                GMapPolygon rectangle = new GMapPolygon(points, "mypolygon");
-                rectangle.Fill = new SolidBrush(Color.FromArgb(0, Color.White));
-                rectangle.Stroke = new Pen(Color.Red, 1);
-                goMainOverlay.Polygons.Add(rectangle);
+                GMapPolygon oPolygon = new GMapPolygon(points, "mypolygon");
+                oPolygon.Fill = new SolidBrush(Color.FromArgb(0, Color.White));
+                oPolygon.Stroke = new Pen(Color.Red, 1);
+                goMainOverlay.Polygons.Add(oPolygon);
                 Int32 s32Value = 0;
                 for (int s32I = 0; s32I < gstRecords.s32NumberOfEntries; s32I++)
                 {
@@ -1230,22 +1230,22 @@ namespace ShapeFileConverter
                         // Names are "polygon" plus a running number, which
                         // DeletePolygonButton_Click matches on. Tag is the record number as text
                         // and maps to attribute row Tag - 1.
-                        rectangle = new GMapPolygon(gastPolygon[s32I].astPoints, "polygon" + s32Value);
-                        rectangle.Tag = gstRecords.as32RecordNumber[s32I].ToString();
-                        rectangle.IsHitTestVisible = true;
+                        oPolygon = new GMapPolygon(gastPolygon[s32I].astPoints, "polygon" + s32Value);
+                        oPolygon.Tag = gstRecords.as32RecordNumber[s32I].ToString();
+                        oPolygon.IsHitTestVisible = true;
                         // Clockwise rings are sprayed area, shown in red; counter-clockwise rings
                         // are holes, shown in black.
                         if (gastPolygon[s32I].eDirection == eDIRECTION.CLOCKWISE)
                         {
-                            rectangle.Fill = new SolidBrush(Color.FromArgb(40, Color.Red));
-                            rectangle.Stroke = new Pen(Color.Red, 1);
+                            oPolygon.Fill = new SolidBrush(Color.FromArgb(40, Color.Red));
+                            oPolygon.Stroke = new Pen(Color.Red, 1);
                         }
                         else
                         {
-                            rectangle.Fill = new SolidBrush(Color.FromArgb(40, Color.Black));
-                            rectangle.Stroke = new Pen(Color.Black, 1);
+                            oPolygon.Fill = new SolidBrush(Color.FromArgb(40, Color.Black));
+                            oPolygon.Stroke = new Pen(Color.Black, 1);
                         }
-                        goMainOverlay.Polygons.Add(rectangle);
+                        goMainOverlay.Polygons.Add(oPolygon);
                         s32Value++;
                     }
                 }
